@@ -2,6 +2,11 @@ using System;
 
 namespace MachUtilPlanner
 {
+    /// <summary>
+    /// Failure rate at age t.
+    /// </summary>
+    public delegate double FailureRateFunc(double t);
+
     public class FailureRate
     {
         /// <summary>

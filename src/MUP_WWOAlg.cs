@@ -53,12 +53,12 @@ namespace MachUtilPlanner
             while (x_i > 0)
             {
                 ut = (int)Math.Round(1 / this.Problem.FailureRateFunction(nt));
-                // Once the interval rounds to 1 or less, each remaining unit costs a stop. The
-                // maintenance time is added to nt here and again by the caller.
+                // Once the interval rounds to 1 or less, each remaining unit costs a stop, whose
+                // maintenance time the caller adds.
                 if (ut <= 1)
                 {
                     nom += x_i;
-                    nt += nom * this.Problem.MaintenanceTime;
+                    nt += x_i;
                     exceedTime = 1;
                     avaTime = 0;
                     break;

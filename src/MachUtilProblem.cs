@@ -42,7 +42,7 @@ namespace MachUtilPlanner
 
         /// <summary>
         /// Same time model as MUP_WWOAlg.Calculate without the slack outputs; callers add nom·mt
-        /// themselves, so when the interval collapses, maintenance time is counted twice.
+        /// themselves.
         /// </summary>
         public int Calculate(int i, int x_i, out int nom)
         {
@@ -57,7 +57,7 @@ namespace MachUtilPlanner
                 if (t <= 1)
                 {
                     nom += x_i;
-                    ti += nom * mt;
+                    ti += x_i;
                     break;
                 }
                 else if (x_i <= t)
