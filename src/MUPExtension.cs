@@ -132,6 +132,7 @@ namespace MachUtilPlanner
                 }
                 ut[j] += cT[j];
                 cT[j] = (int)Math.Round(1 / P.FailureRateFunction(ut[j]));
+                if (cT[j] < 1) cT[j] = 1;
                 K++;
             }
             return x;

@@ -119,10 +119,10 @@ namespace MachUtilPlanner
                 // Stops once the slowest machine has no work left in its current interval to give
                 // away.
                 if (exceedTime[J] <= 0) break;
-                j = 0;
+                j = -1;
                 for (i = 0; i < this.Problem.Dimension; i++)
-                    if (i != J && avaTime[i] >= 1 && time[i] < time[j] && time[i] + 1 <= time[J] - 1) j = i;
-                if (avaTime[j] >= 1 && time[j] + 1 <= time[J] - 1)
+                    if (i != J && avaTime[i] >= 1 && (j < 0 || time[i] < time[j]) && time[i] + 1 <= time[J] - 1) j = i;
+                if (j >= 0 && avaTime[j] >= 1 && time[j] + 1 <= time[J] - 1)
                 {
                     sol.Content[j]++;
                     exceedTime[j]++;

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using EvoBoat.EvoAlg;
 using Xunit;
 
@@ -75,12 +76,16 @@ namespace MachUtilPlanner.Tests
             Assert.Equal(new[] { 1, 21 }, P1.UseTime);
         }
 
-        [Fact]
-        public void MinNomFillsRemainingIntervalsThenTheLongest()
+        [Fact(Timeout = 10000)]
+        public async Task MinNomFillsRemainingIntervalsThenTheLongest()
         {
             int K;
             Assert.Equal(new[] { 18, 2 }, MUPExtension.MinNom(Small(20), out K));
             Assert.Equal(3, K);
+
+            // Past an age of about 6000 the engine's mean interval rounds to 0.
+            var P = new MachUtilProblem(ThreePhaseFailureRate.EnginFailureRate1.FailureRateFunc, 8000, 1, 8, 1.0, new[] { 0 }, new[] { 0 });
+            Assert.Equal(new[] { 8000 }, await Task.Run(() => MUPExtension.MinNom(P, out K)));
         }
 
         [Fact]
