@@ -163,11 +163,9 @@ namespace MachUtilPlanner
                     ut[i] = (int)(tpfr.T2 + Rand.NextDouble() * (tpfr.T3 - tpfr.T2));
                     failureRate = FailureRate.Weibull(ut[i], tpfr.m3, tpfr.eta3, tpfr.gamma3);
                 }
-                // With the default parameters a phase-one age of 0 gives rate 0 from Math.Pow(0,
-                // negative)… actually infinity, so 1/rate is 0 and T0 becomes 0.
                 t0[i] = (int)(Rand.NextDouble() * (1 / failureRate));
             }
-            return new MachUtilProblem(new FailureRateFunc(tpfr.FailureRateFunc), workload, n, mt, wt, ut, t0);
+            return new MachUtilProblem(tpfr.FailureRateFunc, workload, n, mt, wt, ut, t0);
         }
     }
 }
