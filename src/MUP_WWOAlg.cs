@@ -40,22 +40,22 @@ namespace MachUtilPlanner
         /// </summary>
         public int Calculate(int i, int x_i, out int nom, out int exceedTime, out int avaTime)
         {
-            int ut = this.Problem.cT[i], nt;
+            int t = this.Problem.cT[i], nt;
             avaTime = exceedTime = nom =0;
-            if(x_i<=ut)
+            if(x_i<=t)
             {
                 exceedTime = x_i;
-                avaTime = ut - x_i;
+                avaTime = t - x_i;
                 return x_i;
             }
-            x_i -= ut;
-            nt = this.Problem.UseTime[i] + ut;
+            x_i -= t;
+            nt = this.Problem.UseTime[i] + t;
             while (x_i > 0)
             {
-                ut = (int)Math.Round(1 / this.Problem.FailureRateFunction(nt));
+                t = (int)Math.Round(1 / this.Problem.FailureRateFunction(nt));
                 // Once the interval rounds to 1 or less, each remaining unit costs a stop, whose
                 // maintenance time the caller adds.
-                if (ut <= 1)
+                if (t <= 1)
                 {
                     nom += x_i;
                     nt += x_i;
@@ -63,17 +63,17 @@ namespace MachUtilPlanner
                     avaTime = 0;
                     break;
                 }
-                else if (x_i <= ut)
+                else if (x_i <= t)
                 {
                     nt += x_i;
                     exceedTime = x_i;
-                    avaTime = ut - x_i;
+                    avaTime = t - x_i;
                     break;
                 }
                 else
                 {
-                    nt += ut;
-                    x_i -= ut;
+                    nt += t;
+                    x_i -= t;
                     nom++;
                 }
             }
